@@ -131,41 +131,41 @@ namespace BarcodeXLLUPCE {
             }
 
             public static object BCUPCE(object data) {
-		        object datato;
+		        object value;
 		        string  result;
 		        
-		        if (!CurrentInstance.ProcessObject(data, CurrentInstance.IsInFunctionWizard, out datato)) return datato;
+		        if (!CurrentInstance.ProcessObject(data, CurrentInstance.IsInFunctionWizard, out value)) return value;
 		        BarcodeUPCE bc = new BarcodeUPCE();
 
-		        result = bc.UPCE(datato.ToString());
+		        result = bc.UPCE(value.ToString());
 		
                 return CurrentInstance.CheckEncoded(result, bc.getLastError());
             }
 
             public static object BCUPCEHR(object data) {
-		        object datato;
+		        object value;
 		        string  result;
 		        
-		        if (!CurrentInstance.ProcessObject(data, CurrentInstance.IsInFunctionWizard, out datato)) return datato;
+		        if (!CurrentInstance.ProcessObject(data, CurrentInstance.IsInFunctionWizard, out value)) return value;
 		        BarcodeUPCE bc = new BarcodeUPCE();
 		
-		        result = bc.UPCEHR(datato.ToString());
+		        result = bc.UPCEHR(value.ToString());
 		
                 return CurrentInstance.CheckEncoded(result, bc.getLastError());
             }
             
             public static object BCUPCEADDON(object data, object dataAddon) {
-		        object datato;
-		        object datao;
+		        object value;
+		        object addon;
 		        string  result;
 		        
-		        if (!CurrentInstance.ProcessObject(data, CurrentInstance.IsInFunctionWizard, out datato)) return datato;
-		        if (!CurrentInstance.ProcessObject(dataAddon, CurrentInstance.IsInFunctionWizard, out datao))
-		        datao = "";
+		        if (!CurrentInstance.ProcessObject(data, CurrentInstance.IsInFunctionWizard, out value)) return value;
+		        if (!CurrentInstance.ProcessObject(dataAddon, CurrentInstance.IsInFunctionWizard, out addon))
+		        addon = "";
 		        	
 		        BarcodeUPCE bc = new BarcodeUPCE();
 		
-		        result = bc.UPCEADDON(datato.ToString(), datao.ToString());
+		        result = bc.UPCEADDON(value.ToString(), addon.ToString());
 		
                 return CurrentInstance.CheckEncoded(result, bc.getLastError());
             }
